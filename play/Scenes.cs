@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// The scenes of the build (0 MainLevel), made as their scene files
+/// The three scenes of the build (0 MainLevel, 1 ShopScene, 2 CreditsScene), made as their scene files
 /// would be: objects, components and the fields the scripts read, set before Awake. Prefabs sit under
 /// an inactive "Prefabs" object, so they are only copied.
 /// </summary>
@@ -15,6 +15,8 @@ public static class Scenes
     public static void Register()
     {
         SceneManager.AddScene("MainLevel", MainLevel);
+        SceneManager.AddScene("ShopScene", ShopScene);
+        SceneManager.AddScene("CreditsScene", CreditsScene);
     }
 
     static Material[] Materials() => Resources.LoadAll("Materials", typeof(Material)).Cast<Material>().ToArray();
@@ -172,5 +174,52 @@ public static class Scenes
         bunny.Time = 3;
         bunny.Direction = 1;
         bunny.CurrentState = "";
+    }
+
+    static void ShopScene()
+    {
+        var shopManager = Make("ShopManager");
+        var shop = shopManager.AddComponent<ShopManager>();
+        shopManager.AddComponent<AudioSource>();
+        shop.getRewardClip = Clip("RewardClip");
+        shop.currencyText = Label("Coins");
+        shop.congratsText = Label("Congratulations");
+        shop.CollectRewardButton = Click("Receive Reward", null, shop.ReceiveReward);
+        shop.CollectRewardButton.gameObject.AddComponent<Image>();
+        Label("RewardLabel", shop.CollectRewardButton.transform);
+        Click("Watch Ad", null, shop.ShowRewardedAD);
+        Click("Back", null, shop.ReturnToMm);
+        Make("AnimationManager").AddComponent<AnimationManager>();
+
+        // One button an egg, named after its material; child 0 holds the egg until it is owned, child 1 is the price.
+        Material[] materials = Materials();
+        for (int i = 0; i < materials.Length; i++)
+        {
+            var button = Click(materials[i].name, null);
+            button.gameObject.AddComponent<Image>();
+            button.gameObject.AddComponent<AudioSource>();
+            var unlock = button.gameObject.AddComponent<UnlockEgg>();
+            unlock.EggNotAvailableClip = Clip("EggNotAvailable");
+            unlock.eggUnWraptSound = Clip("EggUnwrapped");
+            unlock.EggSelectedClip = Clip("EggSelected");
+            var holder = Make("EggHolder", button.transform);
+            var egg = Make("Egg", holder.transform, tag: "ShopEgg");
+            egg.AddComponent<Animator>();
+            Paint(egg, materials[i]);
+            holder.SetActive(false);
+            Label(materials[i].name + " price", button.transform, (i * 50).ToString());
+        }
+        var demo = Make("DemoShopCharacter");
+        demo.AddComponent<Animator>();
+        demo.AddComponent<DemoShopCharacter>();
+    }
+
+    static void CreditsScene()
+    {
+        var credits = Make("CreditsManager").AddComponent<CreditsManager>();
+        Click("Privacy Policy", null, credits.OpenPrivacyPolicy);
+        Click("Website", null, credits.OpenWebsite);
+        Click("Instagram", null, credits.OpenInstagram);
+        Click("Back", null, credits.GetBackToGame);
     }
 }

@@ -43,4 +43,19 @@ public class RuleTests : GameTest
         PlayerPrefs.SetString("selectedMaterial", "Lost (Instance)");
         Assert.Equal("EggLement (Instance)", Wears());
     }
+
+    [Fact]
+    public void A_price_is_charged_and_saved_only_when_the_coins_cover_it()
+    {
+        PlayerPrefs.SetFloat("myLocalCurrency", 100);
+        Play.Start();
+        Play.Do("Shop");
+        Play.Do("wait 1");
+        var shop = Find<ShopManager>();
+        Assert.False(shop.CanPlayerBeCharged("100.5"));
+        Assert.Equal(100, PlayerPrefs.GetFloat("myLocalCurrency"));
+        Assert.True(shop.CanPlayerBeCharged("100"));
+        Assert.Equal(0, PlayerPrefs.GetFloat("myLocalCurrency"));
+        Assert.Contains("Coins: 0.00", Play.Screen());
+    }
 }
