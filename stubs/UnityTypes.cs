@@ -86,7 +86,6 @@ namespace UnityEngine
         static System.Random random = new System.Random();
         public static void InitState(int seed) => random = new System.Random(seed);
         public static int Range(int minInclusive, int maxExclusive) => random.Next(minInclusive, maxExclusive);
-        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)random.NextDouble() * (maxInclusive - minInclusive);
     }
 
     public static class Debug
