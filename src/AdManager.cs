@@ -53,14 +53,9 @@ public class AdManager : MonoBehaviour
         rewardAd.OnAdClosed += HandleRewardBasedVideoClosed;
     }
 
-    /// <summary>
-    /// The close callback only raises a flag. The shop panel is shown later from FixedUpdate on the
-    /// Unity main thread.
-    /// </summary>
     private void HandleRewardBasedVideoClosed(object sender, System.EventArgs e)
     {
         Debug.Log("Reward video has closed");
-        RewardCanBeGiven = true;
         // A shown rewarded ad has to be loaded again before it can show next time.
         RequestRewardedAd();
         HideBanner();
@@ -76,9 +71,13 @@ public class AdManager : MonoBehaviour
             RewardCanBeGiven = false;
         }
     }
+    /// <summary>
+    /// The rewarded callback only raises a flag, so a video closed before its end gives nothing. The
+    /// shop panel is shown later from FixedUpdate on the Unity main thread.
+    /// </summary>
     private void HandleRewardBasedVideoRewarded(object sender, Reward e)
     {
-        
+        RewardCanBeGiven = true;
     }
 
     void SetReward()
@@ -102,7 +101,11 @@ public class AdManager : MonoBehaviour
 
     public void RequestBanner()
     {
-        // Each call creates a new BannerView, once per StartGame.
+        // Each call destroys the previous BannerView and creates a new one, once per StartGame.
+        if (bannerView != null)
+        {
+            bannerView.Destroy();
+        }
         bannerView = new BannerView(bannerID, AdSize.Banner, AdPosition.Bottom);
 
         AdRequest request = new AdRequest.Builder().Build();

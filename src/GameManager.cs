@@ -202,14 +202,15 @@ public class GameManager : MonoBehaviour
         return eggSpawnRate;
     }
     /// <summary>
-    /// Runs every frame, so the rate drops once per frame while the whole score is a multiple of
-    /// 20, including 0. It never goes below 5.
+    /// Runs every frame, but the rate drops once each time the whole score reaches a new multiple
+    /// of 20 (not at 0). It never goes below 5.
     /// </summary>
     public void IncreaseEggSpawns()
     {
-      if((int)highScore % 20 == 0)
+      if((int)highScore % 20 == 0 && (int)highScore != _tempScore)
         {
             eggSpawnRate--;
+            _tempScore = (int)highScore;
         }
         if(eggSpawnRate <= 5)
         {

@@ -35,6 +35,12 @@ namespace GoogleMobileAds.Api
         public void Show() => Set(loaded);
         public void Hide() => Set(false);
 
+        public void Destroy()
+        {
+            Set(false);
+            Console.WriteLine("[ad] banner destroyed");
+        }
+
         void Set(bool show)
         {
             if (show != shown) Console.WriteLine(show ? "[ad] banner shown" : "[ad] banner hidden");
@@ -61,6 +67,8 @@ namespace GoogleMobileAds.Api
     public class RewardBasedVideoAd
     {
         bool loaded;
+        /// <summary>Set by a test: the player closes the video before its end, so only OnAdClosed.</summary>
+        public bool ClosedEarly;
         public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -79,7 +87,7 @@ namespace GoogleMobileAds.Api
         {
             Console.WriteLine("[ad] rewarded video shown");
             loaded = false;
-            OnAdRewarded?.Invoke(this, new Reward());
+            if (!ClosedEarly) OnAdRewarded?.Invoke(this, new Reward());
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }

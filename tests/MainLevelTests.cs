@@ -36,6 +36,7 @@ public class MainLevelTests : GameTest
         Drive(10);
         Assert.Contains("ScoreTitle: Score: ", Play.Screen());
         Assert.Contains("Score: 20", Play.Screen());
+        Assert.Equal(19, Find<GameManager>().GetEggSpawnRate());
         Assert.NotNull(GameObject.Find("SeaPart(Clone)"));
         Assert.NotNull(GameObject.Find("Clouds(Clone)"));
     }
@@ -125,6 +126,9 @@ public class MainLevelTests : GameTest
         Play.Do("wait 1.6");
         Assert.True(game == null);
         Assert.Contains("ScoreTitle: High Score: \nScore: " + PlayerPrefs.GetInt("HighScore"), Play.Screen().Replace("\r", ""));
+        // The next run's banner takes the place of the last one, which is destroyed.
+        Play.Do("Play");
+        Assert.EndsWith("[ad] banner destroyed\n[ad] banner shown", Output.ToString().Replace("\r", "").Trim());
     }
 
     [Fact]

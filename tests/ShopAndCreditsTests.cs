@@ -59,6 +59,14 @@ public class ShopAndCreditsTests : GameTest
         PlayerPrefs.SetFloat("myLocalCurrency", 5);
         OpenShop();
         Assert.Contains("Buttons: Receive Reward (off)", Screen);
+        // A video closed before its end gives nothing.
+        var video = GoogleMobileAds.Api.RewardBasedVideoAd.Instance;
+        video.ClosedEarly = true;
+        Play.Do("Watch Ad");
+        Play.Do("wait 0.5");
+        Assert.Contains("Buttons: Receive Reward (off)", Screen);
+        video.ClosedEarly = false;
+
         Play.Do("Watch Ad");
         Assert.Contains("[ad] rewarded video shown", Output.ToString());
         Play.Do("wait 0.5");
