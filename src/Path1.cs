@@ -27,6 +27,7 @@ public class Path1 : MonoBehaviour
         spawner = FindObjectOfType<SpawnerManager>();
         _gameManager = FindObjectOfType<GameManager>();
         XSlope = 0;
+        YSlope = 0;
         _myChar = FindObjectOfType<CharacterController>();
     }
 
@@ -43,7 +44,7 @@ public class Path1 : MonoBehaviour
         // it removes.
         for(int i=0;i<50;i++)
         {
-            CreateNewRoadPart();
+            CreateNewRoadPart(roadPrefab);
         }
     }
 
@@ -64,7 +65,7 @@ public class Path1 : MonoBehaviour
         Instantiate(clouds, LastPos, Quaternion.identity);
     }
 
-    public void CreateNewRoadPart()
+    public void CreateNewRoadPart(GameObject roadPrefab = null)
     {
         var newPos = Vector3.zero;
         
@@ -77,7 +78,7 @@ public class Path1 : MonoBehaviour
         newPos = random < 50
                     ? new Vector3(LastPos.x + Offset, LastPos.y+YSlope, LastPos.z + Offset)
                     : new Vector3(LastPos.x - Offset, LastPos.y, LastPos.z + Offset);
-        var newRoad = Instantiate(StraightLinePrefab,newPos , Quaternion.Euler(XSlope, 45, 0));
+        var newRoad = Instantiate(roadPrefab == null ? StraightLinePrefab : roadPrefab,newPos , Quaternion.Euler(XSlope, 45, 0));
         
 
         LastPos = newRoad.transform.position;
