@@ -151,6 +151,7 @@ public class GameManager : MonoBehaviour
     {
         // Sets the saved balance to 1500 rather than adding to it.
         PlayerPrefs.SetFloat("myLocalCurrency", 1500);
+        myLocalCurrency = GetMyCurrency();
     }
     public void IncreaseScore()
     {
@@ -320,6 +321,7 @@ public class GameManager : MonoBehaviour
         Debug.Log("WARNING, ALL DATA DELETED");
         // This also clears HighScore, currency, selectedMaterial and the Death counter.
         PlayerPrefs.DeleteAll();
+        myLocalCurrency = GetMyCurrency();
 
     }
 

@@ -194,14 +194,23 @@ public class MainLevelTests : GameTest
     [Fact]
     public void Delete_Data_clears_the_saves_and_Add_Money_sets_1500_coins()
     {
+        PlayerPrefs.SetFloat("myLocalCurrency", 5);
         PlayerPrefs.SetInt("HighScore", 9);
         PlayerPrefs.SetString("selectedMaterial", "GoldEgg (Instance)");
         Play.Start();
         Play.Do("Delete Data");
         Assert.False(PlayerPrefs.HasKey("HighScore") || PlayerPrefs.HasKey("selectedMaterial"));
         Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "PlayerPrefs.json")));
+        // A run that ends next saves from the new balance.
+        Play.Do("Return");
+        Find<GameManager>().EndGame();
+        Assert.Equal(0, PlayerPrefs.GetFloat("myLocalCurrency"));
+        Play.Do("wait 1.6");
         Play.Do("Add Money");
         Play.Do("Add Money");
+        Assert.Equal(1500, PlayerPrefs.GetFloat("myLocalCurrency"));
+        Play.Do("Return");
+        Find<GameManager>().EndGame();
         Assert.Equal(1500, PlayerPrefs.GetFloat("myLocalCurrency"));
     }
 
