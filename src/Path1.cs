@@ -51,12 +51,15 @@ public class Path1 : MonoBehaviour
     public void CreateCheckpoint()
     {
         // With Offset 0.707 the checkpoint sits about 3.46 back on x and forward on z. An object
-        // tagged NextSpawnPos must exist here, and the road resumes one Offset short of it.
+        // tagged NextSpawnPos must exist here, and the road resumes one Offset short of it. It is
+        // untagged at once, since Destroy waits for the frame's end and the same build may lay a
+        // second checkpoint.
         var checkpointPos = new Vector3(LastPos.x-Offset*4.9f,LastPos.y,LastPos.z+Offset*4.9f);
         Instantiate(CheckPoint, checkpointPos, Quaternion.Euler(0, 0, 0));
         var nextSpawnObj = GameObject.FindGameObjectWithTag("NextSpawnPos");
         LastPos = new Vector3(nextSpawnObj.transform.position.x - Offset, nextSpawnObj.transform.position.y,
             nextSpawnObj.transform.position.z - Offset);
+        nextSpawnObj.tag = "Untagged";
         Destroy(nextSpawnObj.gameObject);
     }
 

@@ -39,6 +39,12 @@ public class MainLevelTests : GameTest
         Assert.Equal(19, Find<GameManager>().GetEggSpawnRate());
         Assert.NotNull(GameObject.Find("SeaPart(Clone)"));
         Assert.NotNull(GameObject.Find("Clouds(Clone)"));
+
+        // This seed's first build lays two checkpoints: the road goes on from each one's NextSpawnPos.
+        Play.Start();
+        UnityEngine.Random.InitState(1);
+        Play.Do("Return");
+        Assert.Empty(Tagged("NextSpawnPos"));
     }
 
     [Fact]
