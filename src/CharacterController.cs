@@ -15,7 +15,7 @@ public class CharacterController : MonoBehaviour
     /// <summary>
     /// True until the first fall triggers EndGame, so EndGame runs once per run.
     /// </summary>
-    private bool DiedOnce = true;
+    private bool _isAlive = true;
     public static int EggType;
 
     private AudioSource myAudioSource;
@@ -59,10 +59,10 @@ public class CharacterController : MonoBehaviour
         }
         // Falling faster than 10 units per second counts as death, since gravity on the Rigidbody
         // still applies.
-        if (_rb.velocity.y < -10f && DiedOnce)
+        if (_rb.velocity.y < -10f && _isAlive)
         {
             _gameManager.EndGame();
-            DiedOnce = false;
+            _isAlive = false;
         }
     }
     public void Switch()

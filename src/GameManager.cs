@@ -30,9 +30,9 @@ public class GameManager : MonoBehaviour
     private bool _cameraProjection = true;
     CharacterController _myChar;
 
-    private int _tempScore;
+    private int _spawnRateDroppedAt;
     private int _itteration;
-    private float highScore;
+    private float score;
 
     private float tempScore;
 
@@ -42,7 +42,7 @@ public class GameManager : MonoBehaviour
         EndGameClouds = GameObject.FindGameObjectWithTag("EndGameAnimation");
         _uIElements = GameObject.FindGameObjectsWithTag("uiElements");
         waterManager = FindObjectOfType<WaterManager>();
-        highScore = 0f;
+        score = 0f;
         LeftButton.gameObject.SetActive(false);
         // Shows the saved balance with two decimals, e.g. 12.5 shows as "12.50".
         currencyText.text = GetMyCurrency().ToString("n2");
@@ -208,10 +208,10 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void IncreaseEggSpawns()
     {
-      if((int)highScore % 20 == 0 && (int)highScore != _tempScore)
+      if((int)score % 20 == 0 && (int)score != _spawnRateDroppedAt)
         {
             eggSpawnRate--;
-            _tempScore = (int)highScore;
+            _spawnRateDroppedAt = (int)score;
         }
         if(eggSpawnRate <= 5)
         {
@@ -239,8 +239,8 @@ public class GameManager : MonoBehaviour
             
             // The score grows by 2 per second of scaled time and is truncated for display, so 3.7
             // s shows 7.
-            highScore += 2 * Time.deltaTime;
-            IncreaseHighScore((int)highScore);
+            score += 2 * Time.deltaTime;
+            IncreaseHighScore((int)score);
         }
     }
     public void LoadShop()
@@ -285,7 +285,7 @@ public class GameManager : MonoBehaviour
         Path1.YSlope = 0;
         // Saves before the delayed reload, because reloading the scene discards this run's fields.
         SetTotalCurrency(myLocalCurrency);
-        SetHighScore((int)highScore);
+        SetHighScore((int)score);
         GameStarted = false;
         AdManager.instance.HideBanner();
         if(PlayerPrefs.GetInt("Death") == 3)

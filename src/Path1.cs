@@ -18,7 +18,7 @@ public class Path1 : MonoBehaviour
     public Material RedMat;
     public Material GreenMat;
     public Material BlueMat;
-    private int eggsPickedUp;
+    private int eggsPlaced;
     public GameObject clouds;
     private SpawnerManager spawner;
     public float Offset = 0.707f;
@@ -92,16 +92,15 @@ public class Path1 : MonoBehaviour
         {
             newRoad.transform.GetChild(0).GetComponent<MeshRenderer>().material = _gameManager.GetRandomMaterial();
             newRoad.transform.GetChild(0).gameObject.SetActive(true);
-            eggsPickedUp++;
+            eggsPlaced++;
         }
 
-        // This counts eggs placed, not collected. Every fifth one is swapped for child 1 of the
-        // piece.
-        if (eggsPickedUp>=5)
+        // Every fifth egg placed is swapped for child 1 of the piece.
+        if (eggsPlaced>=5)
         {
             newRoad.transform.GetChild(0).gameObject.SetActive(false);
             newRoad.transform.GetChild(1).gameObject.SetActive(true);
-            eggsPickedUp = 0;
+            eggsPlaced = 0;
         }
 
         contor--;
