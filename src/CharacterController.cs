@@ -184,7 +184,7 @@ public class CharacterController : MonoBehaviour
     void InstantiateEggSpawner(Transform location)
     {
         // The spawner is destroyed 2 seconds after it is created.
-        Destroy (Instantiate(RabbitEggSpawner, location.transform.position, Quaternion.identity) as GameObject, 2f);
+        Destroy (Instantiate(RabbitEggSpawner, location.transform.position, Quaternion.identity), 2f);
     }
 
 

@@ -35,7 +35,7 @@ public class ShopManager : MonoBehaviour
             return;
         }
         PlayerPrefs.SetString("selectedEgg", "EggLement");
-        PlayerPrefs.SetInt($"{"EggLement"}",1);
+        PlayerPrefs.SetInt("EggLement",1);
     }
 
     void Start()
