@@ -152,7 +152,7 @@ public class AdManager : MonoBehaviour
 
     public void ShowRewardAd()
     {
-        // Cached here so the close handler can open this scene's reward panel.
+        // Cached here so SetReward can open this scene's reward panel.
         shopManager = FindObjectOfType<ShopManager>();
         //Show reward ad
         if(rewardAd.IsLoaded()) //check if ad is loaded
